@@ -21,6 +21,7 @@ public static class Game
         Engine.Scenes["gameH"] = () => Build(new GameObject("manager").AddComponent<manager>());
     }
 
+    /// <summary>Loads a scene of this game; the first call puts both scenes in the engine's list.</summary>
     public static void Load(string scene) => Engine.Load(scene);
 
     /// <summary>Gives each public field of the manager an object of its own, named after the field.</summary>

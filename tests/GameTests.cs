@@ -13,11 +13,14 @@ public class GameTests
 
     static float Target(string dial) => (float)Field(dial == "adS" ? "aclearT" : "uclearT");
 
-    /// <summary>Turns a dial so that its rotation z is the given offset from its target, toward 0.</summary>
-    static void Place(string dial, float offset)
+    /// <summary>Turns each dial so that its rotation z is the given offset from its target, toward 0.</summary>
+    static void Place(float a, float u)
     {
-        var z = Target(dial) > 0 ? Target(dial) - offset : Target(dial) + offset;
-        Game.Objects[dial].transform.rotation = Quaternion.AngleAxis(2f * MathF.Asin(z) * 180f / MathF.PI, Vector3.forward);
+        foreach (var (dial, offset) in new[] { ("adS", a), ("udS", u) })
+        {
+            var z = Target(dial) > 0 ? Target(dial) - offset : Target(dial) + offset;
+            Game.Objects[dial].transform.rotation = Quaternion.AngleAxis(2f * MathF.Asin(z) * 180f / MathF.PI, Vector3.forward);
+        }
     }
 
     static void Play(params string[] lines)
@@ -58,8 +61,7 @@ public class GameTests
         Assert.StartsWith($"scene={scene} time=1 title=off ani=AniOne", Game.Status());
         Assert.False(Game.Objects["spacebObj"].GetComponent<Renderer>().enabled);
         var count = (int)Field("clearS");
-        Place("adS", 0f);
-        Place("udS", 0f);
+        Place(0f, 0f);
         Play("0.5 Space");
         Assert.Equal(count + 5, (int)Field("clearS"));
     }
@@ -93,12 +95,10 @@ public class GameTests
         Play("0.02 Space");
         foreach (var (dials, shown, count) in cases)
         {
-            Place("adS", 0f);
-            Place("udS", 0f);
+            Place(0f, 0f);
             Play("0.1");
             var before = (int)Field("clearS");
-            Place("adS", offsets[dials.Split(' ')[0]]);
-            Place("udS", offsets[dials.Split(' ')[1]]);
+            Place(offsets[dials.Split(' ')[0]], offsets[dials.Split(' ')[1]]);
             Play("0.1");
             var s = shown.Split(' ');
             Assert.Contains($"noise={s[0]} noiseVol={s[1]} aniVol={s[2]}", Game.Status());
@@ -110,8 +110,7 @@ public class GameTests
     public void WinInGameHReturnsToTitleWithTheSameTargets()
     {
         Game.Load("gameH");
-        Place("adS", 0f);
-        Place("udS", 0f);
+        Place(0f, 0f);
         Play("0.02 Space", "0.96");
         Assert.Contains("time=1 title=off", Game.Status());
         Play("0.04");
@@ -128,8 +127,7 @@ public class GameTests
         var drawn = Target("adS");
         Play("0.02 Space");
         Assert.NotEqual(drawn, Target("adS"));
-        Place("adS", 0f);
-        Place("udS", 0f);
+        Place(0f, 0f);
         Play("1.1", "0.98");
         Assert.Contains("scene=gameE time=1 title=on", Game.Status());
         Play("0.02");
