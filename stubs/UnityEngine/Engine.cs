@@ -96,9 +96,10 @@ namespace UnityEngine
             }
         }
 
-        static void Call(MonoBehaviour script, string methodName)
+        /// <summary>Calls the script's own method of that name, private too, if it has one.</summary>
+        internal static object Call(MonoBehaviour script, string methodName)
         {
-            script.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(script, null);
+            return script.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(script, null);
         }
     }
 }

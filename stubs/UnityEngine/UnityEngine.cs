@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -85,8 +84,7 @@ namespace UnityEngine
         /// that its wait is over.</summary>
         public void StartCoroutine(string methodName)
         {
-            var method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            Engine.Start((IEnumerator)method.Invoke(this, null));
+            Engine.Start((IEnumerator)Engine.Call(this, methodName));
         }
     }
 
