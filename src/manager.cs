@@ -147,8 +147,8 @@ public class manager : MonoBehaviour
                         if (udS.transform.rotation.z <= (uclearT + 0.07f) && udS.transform.rotation.z >= (uclearT - 0.07f))
                         {
                             noisRen.sprite = thrspr;
-                            noisSouce.volume = 3f;
-                            aniSouce.volume = 7f;
+                            noisSouce.volume = 0.3f;
+                            aniSouce.volume = 0.7f;
                         }
                         else
                         {

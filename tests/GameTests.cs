@@ -86,7 +86,7 @@ public class GameTests
     {
         var cases = new[]
         {
-            ("on on", "Glaspr 0 1", +1), ("near on", "thrspr 3 7", 0), ("on near", "thrspr 0.5 0.5", -1),
+            ("on on", "Glaspr 0 1", +1), ("near on", "thrspr 0.3 0.7", 0), ("on near", "thrspr 0.5 0.5", -1),
             ("on far", "twospr 1 0", -1), ("near near", "twospr 0.5 0.5", -1), ("near far", "onespr 1 0", -1),
             ("far on", "twospr 0.3 0.7", -1), ("far near", "onespr 0.5 0.5", -1), ("far far", "basicspr 1 0", -1),
         };
